@@ -31,10 +31,8 @@ public class BackWork: MonoBehaviour
 
             if (reader == null)
             {
-                Debug.Log("puzzles.txt not found or not readable");
-                // A missing file stops the whole loop, so later entries in atlasJSONs are never
-                // loaded.
-                return;
+                Debug.Log(atlasJSONs[i] + " not found or not readable");
+                continue;
             }
             while (true) 
             {

@@ -172,6 +172,9 @@ public class FullScreenAdController : MonoBehaviour
               if(ads.m_fullScreenAdsReady && ads.m_appForFullScreenAd != null)
               {
                   valid_banners = true;
+                  gameObject.transform.position = new Vector3(0.0f,
+                                                      gameObject.transform.position.y,
+                                                      gameObject.transform.position.z);
                   // Only ever set to true here; it records that an ad has been shown.
                   m_bAdsDisplayed = true;
                   m_imageGO.renderer.material.mainTexture = ads.m_appForFullScreenAd.m_fullScreenImageTexture2D;

@@ -164,6 +164,11 @@ public class GameController : MonoBehaviour
 	}
 	void Update () 
 	{
+		if(Input.GetKeyDown(KeyCode.Escape) && !m_PlayerController.m_bPaused && !m_bGameOver)
+		{
+			m_PlayerController.m_bPaused = true;
+			Instantiate(m_ratingScreenPrefab);
+		}
 		// A pause or game over freezes scrolling, recycling and scoring alike.
 		if(m_PlayerController.m_bPaused)
 		{

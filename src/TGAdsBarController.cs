@@ -37,10 +37,6 @@ public class TGAdsBarController : MonoBehaviour {
 		{
 			SetIconsVisible(false);
 		}
-		
-		// Set after SetIconsVisible(false), so the flag reads true even when the icons were
-		// hidden.
-		m_bVisible = true;
 	}
 	
 	public void SetIconsVisible(bool bVisible) {

@@ -9,13 +9,17 @@ public class TGChartboost : MonoBehaviour {
 	private bool m_bInitialized;
 	
 	void Start () {
+		Initialize();
 	}
 	
 	public void Initialize () {
+		Chartboost.didCacheInterstitial += didCacheInterstitial;
+		Chartboost.didCloseInterstitial += didCloseInterstitial;
+		m_bInitialized = true;
+		Chartboost.cacheInterstitial(CBLocation.Default);
 	}
 
 	public bool IsAdsReady() {
-		// m_bInitialized is never set in this class, so these calls do nothing until it is.
 		if (m_bInitialized) {
 			return Chartboost.hasInterstitial(CBLocation.Default);
 		}
