@@ -99,7 +99,7 @@ public static class Program
         {
             Renderer renderer = o.renderer;
             TextMesh text = o.GetComponent<TextMesh>();
-            bool tappable = o.GetComponent<Collider>() != null && renderer == null;
+            bool tappable = o.GetComponent<Collider>() != null && o.tag == "Button";
             if (!(renderer != null && renderer.isVisible) && !tappable && text == null && o.audio == null)
                 continue;
             Vector3 p = o.transform.position;
