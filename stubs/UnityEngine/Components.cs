@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the engine's own components that the game's scripts
 // use. Nothing is drawn or played; each keeps the state that the scripts read back.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Texture2D : Object
