@@ -68,10 +68,8 @@ public static class Program
     {
         GameObject target = GameObject.Find(objectName);
         bool called = false;
-        foreach (Component component in target == null ? new Component[0] : target.GetComponentsInChildren<Component>())
+        foreach (Component component in target == null ? new Component[0] : target.GetComponents<Component>())
         {
-            if (component.gameObject != target)
-                continue;
             foreach (MethodInfo method in component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
             {
                 ParameterInfo[] parameters = method.GetParameters();

@@ -28,7 +28,7 @@ public abstract class SceneTest
     }
 
     /// <summary>
-    /// Presses and releases at the screen point, then lets the dialog finish closing.
+    /// Presses at the screen point in one frame and releases in the next.
     /// </summary>
     protected static void Tap(float x, float y)
     {

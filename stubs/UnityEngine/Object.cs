@@ -133,16 +133,12 @@ namespace UnityEngine
         public bool activeSelf { get { return m_activeSelf; } }
 
         /// <summary>
-        /// A prefab and everything under it stays out of the scene until it is instantiated.
+        /// Active up to its root, which is in the scene: a prefab and everything under it stays out
+        /// of the scene until it is instantiated.
         /// </summary>
-        internal bool inScene
-        {
-            get { return !m_destroyed && (transform.parent == null ? !m_isPrefab : transform.parent.gameObject.inScene); }
-        }
-
         public bool activeInHierarchy
         {
-            get { return m_activeSelf && inScene && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return m_activeSelf && !m_destroyed && (transform.parent == null ? !m_isPrefab : transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value) { m_activeSelf = value; }
@@ -161,6 +157,11 @@ namespace UnityEngine
                 if (component is T found)
                     return found;
             return null;
+        }
+
+        public T[] GetComponents<T>() where T : class
+        {
+            return m_components.FindAll(c => c is T).ConvertAll(c => c as T).ToArray();
         }
 
         public T[] GetComponentsInChildren<T>() where T : class
@@ -184,7 +185,7 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Find(string name)
         {
-            return Host.s_objects.Find(o => o.name == name && o.activeInHierarchy);
+            return Array.Find(Host.Scene(), o => o.name == name);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
@@ -195,7 +196,7 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return Host.s_objects.FindAll(o => o.tag == tag && o.activeInHierarchy).ToArray();
+            return Array.FindAll(Host.Scene(), o => o.tag == tag);
         }
     }
 
