@@ -559,13 +559,13 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns true only if every child transform checked is invisible and not ahead of the player.
+	/// Returns true only if every child transform is invisible and not ahead of the player.
 	/// </summary>
 	public bool CheckOpponentIsOutOfView(GameObject opponent)
 	{
 		bool bValue = true;
 		Transform[] transforms = opponent.GetComponentsInChildren<Transform>();
-		for(int i = 0 ; i < transforms.Length - 1 ; i++)
+		for(int i = 0 ; i < transforms.Length ; i++)
 		{
 			Transform tempTransform = transforms[i];
 			if(tempTransform != null)
