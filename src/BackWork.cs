@@ -66,7 +66,7 @@ public class BackWork: MonoBehaviour
                             long y = (long)frameTable ["y"];
                             long w = (long)frameTable ["w"];
                             long h = (long)frameTable ["h"];
-                            fileInfo.m_frame = new Rect ((float)x, (float)y, (float)w, (float)h);
+                            fileInfo.m_frame = new Rect (x, y, w, h);
                         }
                         // An entry without a "frame" table is still added, keeping the default
                         // Rect.
@@ -81,7 +81,7 @@ public class BackWork: MonoBehaviour
                     {
                         long x = (long)sizeTable ["w"];
                         long y = (long)sizeTable ["h"];
-                        atlasInfo.m_size = new Vector2 ((float)x, (float)y);
+                        atlasInfo.m_size = new Vector2 (x, y);
                     }
                 }
             }

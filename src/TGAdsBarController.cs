@@ -66,7 +66,7 @@ public class TGAdsBarController : MonoBehaviour {
 				// had.
 				int displayCount = (appsWithIcon.Count > m_buttons.Length) ? m_buttons.Length : appsWithIcon.Count;
 				for (int i = 0; i < appsWithIcon.Count; i++) {
-					TGApp app = (TGApp)appsWithIcon[i];
+					TGApp app = appsWithIcon[i];
 					
 					index++;
 					if (index >= displayCount) {
