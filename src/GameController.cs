@@ -356,7 +356,6 @@ public class GameController : MonoBehaviour
 			{
 				if(cloudObj.transform.position.x < m_camera2.transform.position.x)
 				{
-					Rect rect = m_camera2.pixelRect;
 				
 					// The departing cloud goes back into the pool before the pick, so it can be
 					// picked again at once. The new one sits three widths past the last cloud, at
@@ -554,8 +553,7 @@ public class GameController : MonoBehaviour
 
 	public Transform lastOpponent()
 	{
-		Transform lastChild = null;
-		return lastChild;
+		return null;
 	}
 
 	/// <summary>
@@ -753,8 +751,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}
@@ -786,8 +783,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}
@@ -818,8 +814,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}
@@ -851,8 +846,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}
@@ -883,8 +877,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}
@@ -917,8 +910,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}
@@ -951,8 +943,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}
@@ -984,8 +975,7 @@ public class GameController : MonoBehaviour
 			
 			foreach(Transform opp in opponentsInPattern)
 			{
-				Opponent script = opp.GetComponent<Opponent>();
-				if(script)
+				if(opp.GetComponent<Opponent>())
 				{
 					patern.m_opponentTransforms.Add(opp);
 				}

@@ -35,10 +35,9 @@ public class RatingScreenController : MonoBehaviour {
 
 		for (int i=0; i<m_AppGOs.Length; i++)
 		{
-			RatingScreenFeaturedApp goData = m_AppGOs[i];
 			// The slot list is copied in array order and is not shuffled; only the app order is
 			// randomised later.
-			m_AppGOsRandom.Add(goData);
+			m_AppGOsRandom.Add(m_AppGOs[i]);
 		}
 
 		for (int i = 0; i < m_AppGOsRandom.Count; i++) {
@@ -49,8 +48,7 @@ public class RatingScreenController : MonoBehaviour {
 			// m_AppGOs, so indexed writes and taps on unfilled slots never go out of range.
 			m_allButtonImages.Add(0);
 			// An empty TGApp has a null m_applink, so tapping an unfilled slot opens nothing.
-			TGApp featuredApp = new TGApp();
-			m_appInfos.Add(featuredApp);
+			m_appInfos.Add(new TGApp());
 		}
 
 		CheckAndUpdateApps();
@@ -225,8 +223,7 @@ public class RatingScreenController : MonoBehaviour {
 						if (m_AppGOs[i].gameObject.name == hit.transform.name) {
 							TGApp app = (TGApp)m_appInfos[i];
 							if (app.m_applink != null) {
-								string applink = app.m_applink;
-								Utilities.OpenURL(applink);
+								Utilities.OpenURL(app.m_applink);
 							}
 							break;
 						}

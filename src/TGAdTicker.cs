@@ -57,8 +57,7 @@ public class TGAdTicker : MonoBehaviour {
 				if(hit.transform.tag == "TGAdTicker") {
 					if(m_currentApp != null &&  m_currentApp.m_applink != null)
 					{
-						string applink = m_currentApp.m_applink;
-						Utilities.OpenURL(applink);
+						Utilities.OpenURL(m_currentApp.m_applink);
 					}
 				}
 			}

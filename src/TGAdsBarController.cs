@@ -24,8 +24,7 @@ public class TGAdsBarController : MonoBehaviour {
 			m_buttons[i].SetActive(false);
 			m_titles[i].text = string.Empty;
 			m_allButtonImages.Add(0);
-			TGApp app = new TGApp();
-			m_appInfos.Add (app);
+			m_appInfos.Add (new TGApp());
 		}
 		
 		// pull feature apps

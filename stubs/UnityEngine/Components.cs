@@ -103,7 +103,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5;
         public float aspect = 16f / 9f;
-        public Rect pixelRect = new Rect(0, 0, 1280, 720);
 
         /// <summary>
         /// The active camera tagged MainCamera.
