@@ -54,10 +54,10 @@ public class BackWork: MonoBehaviour
                 if (frameList != null)
                 {
                     for (int j = 0; j < frameList.Count; j++) {
-                        var niceTable = (IDictionary)frameList [j];
+                        var fileTable = (IDictionary)frameList [j];
                         TextureFileInfo fileInfo = new TextureFileInfo ();
-                        fileInfo.m_fileName = (string)niceTable ["filename"];
-                        var frameTable = (IDictionary)niceTable ["frame"];
+                        fileInfo.m_fileName = (string)fileTable ["filename"];
+                        var frameTable = (IDictionary)fileTable ["frame"];
                         if (frameTable != null)
                         {
                             // MiniJSON yields whole numbers as long, so these casts fail if the

@@ -163,7 +163,7 @@ public class FullScreenAdController : MonoBehaviour
       if(bShow)
       {
           // Showing succeeds only when TGCustomAds has a ready ad; otherwise the ad stays hidden.
-          bool valid_banners = false;
+          bool bAdShown = false;
           GameObject go = GameObject.FindGameObjectWithTag("TGCustomAds");
           
           if(go!=null)
@@ -171,7 +171,7 @@ public class FullScreenAdController : MonoBehaviour
               TGCustomAds ads = go.GetComponent<TGCustomAds>();
               if(ads.m_fullScreenAdsReady && ads.m_appForFullScreenAd != null)
               {
-                  valid_banners = true;
+                  bAdShown = true;
                   gameObject.transform.position = new Vector3(0.0f,
                                                       gameObject.transform.position.y,
                                                       gameObject.transform.position.z);
@@ -188,7 +188,7 @@ public class FullScreenAdController : MonoBehaviour
               }
           }
           
-          if(!valid_banners)
+          if(!bAdShown)
           {
               // Reverts the flag set above, so Update ignores input.
               m_bAdsDisplaying = false;

@@ -524,13 +524,13 @@ public class GameController : MonoBehaviour
 			//for this pattern cehck if last child is out of the screen on the left side
 			for(int i = 0 ; i <  oldestPattern.m_opponentTransforms.Count ; i++)
 			{
-				Transform trnsfrm = (Transform)oldestPattern.m_opponentTransforms[i];
-				if(trnsfrm.GetComponent<Opponent>().m_bLastChild)
+				Transform opponentTransform = (Transform)oldestPattern.m_opponentTransforms[i];
+				if(opponentTransform.GetComponent<Opponent>().m_bLastChild)
 				{
 					GameObject lastTrackObject = (GameObject)oldestPattern.m_opponents[i];
 					if(lastTrackObject.renderer.isVisible == false)
 					{
-						if(trnsfrm.position.x < m_player.transform.position.x)
+						if(opponentTransform.position.x < m_player.transform.position.x)
 						{
 						   oldestPattern.m_patterGO.SetActive(false);
 						   // Pools are indexed by m_paternType - 1, so a pattern returns to the
@@ -561,7 +561,7 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public bool CheckOpponentIsOutOfView(GameObject opponent)
 	{
-		bool bValue = true;
+		bool bOutOfView = true;
 		Transform[] transforms = opponent.GetComponentsInChildren<Transform>();
 		for(int i = 0 ; i < transforms.Length ; i++)
 		{
@@ -570,12 +570,12 @@ public class GameController : MonoBehaviour
 			{
 				if(tempTransform.renderer.isVisible || tempTransform.transform.position.x > m_player.transform.position.x)
 				{
-					bValue = false;
+					bOutOfView = false;
 					break;
 				}
 			}
 		}
-		return bValue;
+		return bOutOfView;
 	}
 
 	/// <summary>
